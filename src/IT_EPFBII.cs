@@ -2150,10 +2150,10 @@ namespace IT_EPFBII
             {
                 bool resultado = false;
 
-                // The receipt total is captured before the payment is sent, so later change and
-                // slip data reflect this payment.
+                // The receipt total is captured before the payment is sent; the change uses the sum
+                // of the receipt's payments, the slip data reflect this payment.
                 decimal vlrTotal = getValorTotal("DRABERIX_PagandoCupom");
-                setUltimoCupom(ultimoCupom.NrCupom, vlrTotal, VlrPago);
+                setUltimoCupom(ultimoCupom.NrCupom, vlrTotal, ultimoCupom.TotalPago + VlrPago);
 
                 string vlrPgto = getValor(VlrPago, 2);
                 vlrPgto = setTamanho(vlrPgto, 13);

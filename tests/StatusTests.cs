@@ -57,7 +57,8 @@ namespace IT_EPFBII.Tests
             Assert.True(ecf.DRABERIX_LerValor(_TipoValor.SubTotal, ref valor));
             Assert.Equal(4.58m, valor); // 1,5 x 2,99 = 4,485 truncado em 4,48, mais 0,10
 
-            Assert.True(ecf.DRABERIX_PagandoCupom(10m, 1), Ecf.UltimoErro());
+            Assert.True(ecf.DRABERIX_PagandoCupom(3m, 3), Ecf.UltimoErro());
+            Assert.True(ecf.DRABERIX_PagandoCupom(7m, 1), Ecf.UltimoErro());
             Assert.True(ecf.DRABERIX_FecharCupom(new List<string>()), Ecf.UltimoErro());
             Assert.True(ecf.DRABERIX_LerValor(_TipoValor.TrocoCupom, ref valor));
             Assert.Equal(5.42m, valor);

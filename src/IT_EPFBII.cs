@@ -2151,9 +2151,9 @@ namespace IT_EPFBII
                 bool resultado = false;
 
                 // The receipt total is captured before the payment is sent; the change uses the sum
-                // of the receipt's payments, the slip data reflect this payment.
+                // of the payments the printer accepted, the slip data reflect this payment.
                 decimal vlrTotal = getValorTotal("DRABERIX_PagandoCupom");
-                setUltimoCupom(ultimoCupom.NrCupom, vlrTotal, ultimoCupom.TotalPago + VlrPago);
+                setUltimoCupom(ultimoCupom.NrCupom, vlrTotal, ultimoCupom.TotalPago);
 
                 string vlrPgto = getValor(VlrPago, 2);
                 vlrPgto = setTamanho(vlrPgto, 13);
@@ -2166,6 +2166,10 @@ namespace IT_EPFBII
                 ultimoCupom.TotalValorPago = vlrPgto;
 
                 resultado = ReturnEpson("DRABERIX_PagandoCupom", InterfaceEpson.EPSON_Fiscal_Pagamento(formaPgto, vlrPgto, 2, "", ""));
+                if (resultado)
+                {
+                    ultimoCupom.TotalPago += VlrPago;
+                }
 
                 return resultado;
             }

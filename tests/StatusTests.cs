@@ -52,6 +52,7 @@ namespace IT_EPFBII.Tests
             Assert.True(ecf.DRABERIX_AbrirCupom(ref nrCupom), Ecf.UltimoErro());
             Assert.True(ecf.DRABERIX_LerValor(_TipoValor.ultimoCupom, ref valor));
             Assert.Equal(nrCupom, valor);
+            Assert.False(ecf.DRABERIX_PagandoCupom(10m, 1)); // recusado: nenhum item vendido
             Assert.True(ecf.DRABERIX_VenderItem("1", "ARROZ", "T1800", 1.5m, "KG", 2.99m, 0), Ecf.UltimoErro());
             Assert.True(ecf.DRABERIX_VenderItem("2", "FEIJAO", "F", 2, "UN", 0.05m, 0), Ecf.UltimoErro());
             Assert.True(ecf.DRABERIX_LerValor(_TipoValor.SubTotal, ref valor));

@@ -1458,8 +1458,8 @@ namespace IT_EPFBII
 
                 string Temp = new string(' ', 85);
 
-                // Each counter is a 6-character field at 6-character steps. CLX is at offset 80,
-                // not 78. On a failed read the empty field converts through ToInt.
+                // Each counter is a 6-character field at 6-character steps; CLX is the last, at 78.
+                // On a failed read the empty field converts through ToInt.
                 bool Estado = ReturnEpson(Funcao, InterfaceEpson.EPSON_Obter_Contadores(ref Temp));
                 string ST1 = "";
 
@@ -1507,7 +1507,7 @@ namespace IT_EPFBII
                             ST1 = getTexto(Temp, 72, 6);
                             break;
                         case enmContador.CLX:
-                            ST1 = getTexto(Temp, 80, 6);
+                            ST1 = getTexto(Temp, 78, 6);
                             break;
                     }
                 }
@@ -1897,10 +1897,10 @@ namespace IT_EPFBII
                         retorno = ReturnEpson("DRABERIX_LerStatus", InterfaceEpson.EPSON_Obter_Estado_Cupom(ref Temp));
 
                         string st4 = getTexto(Temp, 0, 2);
-                        // This maps state 4 to "open" and every other state to "closed".
-                        bool Fechado = Draberix.Class.ConvertValue.ToInt(st4) == 4 ? true : false;
+                        // Any open document (states 1, 2 and 4) is "open"; state 0 is "closed".
+                        bool Fechado = Draberix.Class.ConvertValue.ToInt(st4) == 0 ? true : false;
 
-                        RetornoStatus = Fechado ? _RetornoStatus.sttCupomAberto : _RetornoStatus.sttCupomFechado;
+                        RetornoStatus = Fechado ? _RetornoStatus.sttCupomFechado : _RetornoStatus.sttCupomAberto;
                         break;
                     }
                     case _Status.Gaveta: //VERIFICA SE A GAVETA ESTÁ ABERTA OU FECHADA

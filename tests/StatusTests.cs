@@ -18,6 +18,8 @@ namespace IT_EPFBII.Tests
             Assert.Equal(_RetornoStatus.sttCupomAberto, status);
             Assert.True(ecf.DRABERIX_LerStatus(_Status.RedZ, ref status));
             Assert.Equal(_RetornoStatus.sttMovimento, status);
+            Assert.True(ecf.DRABERIX_LerStatus(_Status.Documento, ref status));
+            Assert.Equal(_RetornoStatus.sttCupomAberto, status); // cupom fiscal (estado 1) aberto
             Assert.True(ecf.DRABERIX_CancelarCupom(), Ecf.UltimoErro());
 
             Assert.True(ecf.DRABERIX_LerStatus(_Status.Cupom, ref status));

@@ -293,35 +293,35 @@ namespace IT_EPFBII
 
                 // The bits are read from the highest down by subtraction, so each test only works
                 // if every higher bit has already been removed.
-                if (decValor >= (int)32768)
+                if (decValor >= 32768)
                 {
                     retorno = "Impressora(Offline) - ";
-                    decValor = decValor - (int)32768;
+                    decValor = decValor - 32768;
                 }
-                if (decValor >= (int)16384)
+                if (decValor >= 16384)
                 {
                     retorno = retorno + "Erro de impressão - ";
-                    decValor = decValor - (int)16384;
+                    decValor = decValor - 16384;
                 }
-                if (decValor >= (int)8192)
+                if (decValor >= 8192)
                 {
                     retorno = retorno + "Tampa superior aberta - ";
-                    decValor = decValor - (int)8192;
+                    decValor = decValor - 8192;
                 }
-                if (decValor >= (int)4096)
+                if (decValor >= 4096)
                 {
                     retorno = retorno + "Estado da gaveta = 1 - ";
-                    decValor = decValor - (int)4096;
+                    decValor = decValor - 4096;
                 }
-                if (decValor >= (int)1024)
+                if (decValor >= 1024)
                 {
                     quartoBit = true;
-                    decValor = decValor - (int)1024;
+                    decValor = decValor - 1024;
                 }
-                if (decValor >= (int)512)
+                if (decValor >= 512)
                 {
                     terceiroBit = true;
-                    decValor = decValor - (int)512;
+                    decValor = decValor - 512;
                 }
 
                 // Bits 10 and 9 together choose the active station: 00 online, 11 MICR, 10
@@ -343,50 +343,50 @@ namespace IT_EPFBII
                     retorno = retorno + "Estação cheque - ";
                 }
 
-                if (decValor >= (int)256)
+                if (decValor >= 256)
                 {
                     retorno = retorno + "Aguardando retirada do papel - ";
-                    decValor = decValor - (int)256;
+                    decValor = decValor - 256;
                 }
-                if (decValor >= (int)128)
+                if (decValor >= 128)
                 {
                     retorno = retorno + "Aguardando inserção do papel - ";
-                    decValor = decValor - (int)128;
+                    decValor = decValor - 128;
                 }
-                if (decValor >= (int)64)
+                if (decValor >= 64)
                 {
                     retorno = retorno + "Estado do sensor inferior da estação de cheque = 1 - ";
-                    decValor = decValor - (int)64;
+                    decValor = decValor - 64;
                 }
-                if (decValor >= (int)32)
+                if (decValor >= 32)
                 {
                     retorno = retorno + "Estado do sensor superior da estação do cheque = 1 - ";
-                    decValor = decValor - (int)32;
+                    decValor = decValor - 32;
                 }
-                if (decValor >= (int)16)
+                if (decValor >= 16)
                 {
                     retorno = retorno + "Estado do sensor de autenticação = 1 - ";
-                    decValor = decValor - (int)16;
+                    decValor = decValor - 16;
                 }
-                if (decValor >= (int)8)
+                if (decValor >= 8)
                 {
                     retorno = retorno + "Sem papel - ";
-                    decValor = decValor - (int)8;
+                    decValor = decValor - 8;
                 }
-                if (decValor >= (int)4)
+                if (decValor >= 4)
                 {
                     retorno = retorno + "Pouco papel - ";
-                    decValor = decValor - (int)4;
+                    decValor = decValor - 4;
                 }
-                if (decValor >= (int)2)
+                if (decValor >= 2)
                 {
                     retorno = retorno + "Sem papel - ";
-                    decValor = decValor - (int)2;
+                    decValor = decValor - 2;
                 }
-                if (decValor >= (int)1)
+                if (decValor >= 1)
                 {
                     retorno = retorno + "Pouco papel - ";
-                    decValor = decValor - (int)1;
+                    decValor = decValor - 1;
                 }
 
                 return retorno;
@@ -413,15 +413,15 @@ namespace IT_EPFBII
 
                 int decValor = getInteiro(ST4);
 
-                if (decValor >= (int)32768)
+                if (decValor >= 32768)
                 {
                     fiscal = true;
-                    decValor = decValor - (int)32768;
+                    decValor = decValor - 32768;
                 }
-                if (decValor >= (int)16384)
+                if (decValor >= 16384)
                 {
                     manufatura = true;
-                    decValor = decValor - (int)16384;
+                    decValor = decValor - 16384;
                 }
 
                 // Bits 15 and 14 together encode the mode. The combination of bit 15 clear and bit
@@ -439,10 +439,10 @@ namespace IT_EPFBII
                     retorno = retorno + "Modo bloqueado - ";
                 }
 
-                if (decValor >= (int)4096)
+                if (decValor >= 4096)
                 {
                     fiscMemFiscal = true;
-                    decValor = decValor - (int)4096;
+                    decValor = decValor - 4096;
                 }
                 if (fiscMemFiscal)
                 {
@@ -453,15 +453,15 @@ namespace IT_EPFBII
                     retorno = retorno + "Modo de operação normal - ";
                 }
 
-                if (decValor >= (int)2048)
+                if (decValor >= 2048)
                 {
                     memFiscCheia = true;
-                    decValor = decValor - (int)2048;
+                    decValor = decValor - 2048;
                 }
-                if (decValor >= (int)1024)
+                if (decValor >= 1024)
                 {
                     memFiscEsg = true;
-                    decValor = decValor - (int)1024;
+                    decValor = decValor - 1024;
                 }
                 if (memFiscCheia && memFiscEsg)
                 {
@@ -480,10 +480,10 @@ namespace IT_EPFBII
                     retorno = retorno + "Memória Fiscal em operação normal - ";
                 }
 
-                if (decValor >= (int)128)
+                if (decValor >= 128)
                 {
                     periodoVendas = true;
-                    decValor = decValor - (int)128;
+                    decValor = decValor - 128;
                 }
                 if (periodoVendas)
                 {
@@ -1158,17 +1158,17 @@ namespace IT_EPFBII
                 ST4 = getTexto(Temp, 8, 4);
                 int decValor = getInteiro(ST4);
 
-                if (decValor >= (int)32768)
+                if (decValor >= 32768)
                 {
-                    decValor = decValor - (int)32768;
+                    decValor = decValor - 32768;
                 }
-                if (decValor >= (int)16384)
+                if (decValor >= 16384)
                 {
-                    decValor = decValor - (int)16384;
+                    decValor = decValor - 16384;
                 }
-                if (decValor >= (int)8192)
+                if (decValor >= 8192)
                 {
-                    decValor = decValor - (int)8192;
+                    decValor = decValor - 8192;
                 }
                 // Bits 15, 14 and 13 are cleared first, so this tests bit 12 of the status word,
                 // the drawer flag.
@@ -1207,13 +1207,13 @@ namespace IT_EPFBII
                 decValor -= decValor >= 16 ? 16 : 0;
                 //Esses campos ("8", "4","2" e o "1") informam o estado do papel.
 
-                retorno = retorno & (decValor >= (int)8 ? false : true); // tem o valor 8
+                retorno = retorno & (decValor >= 8 ? false : true); // tem o valor 8
                 decValor -= decValor >= 8 ? 8 : 0;
-                retorno = retorno & (decValor >= (int)4 ? false : true); // tem o valor 4
+                retorno = retorno & (decValor >= 4 ? false : true); // tem o valor 4
                 decValor -= decValor >= 4 ? 4 : 0;
-                retorno = retorno & (decValor >= (int)2 ? false : true); // tem o valor 2
+                retorno = retorno & (decValor >= 2 ? false : true); // tem o valor 2
                 decValor -= decValor >= 2 ? 2 : 0;
-                retorno = retorno & (decValor >= (int)1 ? false : true); // tem o valor 1
+                retorno = retorno & (decValor >= 1 ? false : true); // tem o valor 1
                 return retorno;
             }
             catch

@@ -1906,7 +1906,6 @@ namespace IT_EPFBII
                     case _Status.Gaveta: //VERIFICA SE A GAVETA ESTÁ ABERTA OU FECHADA
                     {
                         string Temp1 = new string(' ', 20);
-                        string Temp2 = new string(' ', 4);
 
                         retorno = ReturnEpson("DRABERIX_LerStatus", InterfaceEpson.EPSON_Obter_Estado_Impressora(ref Temp1));
                         bool Aberta = getEstadoGaveta(Temp1);
@@ -1919,7 +1918,6 @@ namespace IT_EPFBII
                         {
 
                             string Temp1 = new string(' ', 20);
-                            string Temp2 = new string(' ', 4);
 
                             retorno = ReturnEpson("DRABERIX_LerStatus", InterfaceEpson.EPSON_Obter_Estado_Impressora(ref Temp1));
                             bool estadoPapel = getEstadoPapel(Temp1);

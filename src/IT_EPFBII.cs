@@ -1396,28 +1396,26 @@ namespace IT_EPFBII
 
                 retorno = ReturnEpson(Funcao, InterfaceEpson.EPSON_Obter_Dados_Jornada(ref Temp)); //Dados Redução Z
 
-                // Offset 66 is read into StpLerX and offset 64 into StpLerZ, so each variable
-                // takes the flag its neighbouring comment does not describe.
                 string ST1 = getTexto(Temp, 66, 1);//Flag que informa se a Redução Z do ultimo dia foi feita. 1=Sim; 2=Não.
                 string ST2 = getTexto(Temp, 64, 1); //Flag que informa se a leitura X do ultimo dia foi feita. 1=Sim; 2=Não.
 
-                bool StpLerX = Draberix.Class.ConvertValue.ToInt(ST1) == 1 ? true : false;
-                bool StpLerZ = Draberix.Class.ConvertValue.ToInt(ST2) == 1 ? true : false;
+                bool StpLerZ = Draberix.Class.ConvertValue.ToInt(ST1) == 1 ? true : false;
+                bool StpLerX = Draberix.Class.ConvertValue.ToInt(ST2) == 1 ? true : false;
 
-                // When the "Z" flag is not 1, the day is opened only if the "X" flag is 1, and the
-                // result is true only when that opening succeeds. When the "Z" flag is 1, true is
-                // returned without calling the printer.
-                if (!StpLerZ) //Se o Dia NÃO esta fechado
+                // When the "X" flag is not 1, the day is opened only if the "Z" flag is 1, and the
+                // result is true only when that opening succeeds. When the "X" flag is 1, the day is
+                // already open and true is returned without calling the printer.
+                if (!StpLerX) //Se o Dia NÃO esta aberto
                 {
-                    if (StpLerX) // Verifica se o ECF estar Aberto.
+                    if (StpLerZ) // Verifica se a Redução Z do ultimo dia foi feita.
                     {
                         retorno = ReturnEpson(Funcao, InterfaceEpson.EPSON_RelatorioFiscal_Abrir_Dia());
                     }
 
-                    return retorno ? StpLerX : false;
+                    return retorno ? StpLerZ : false;
                 }
 
-                return StpLerZ;
+                return StpLerX;
             }
             catch
             {

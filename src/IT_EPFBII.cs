@@ -1881,11 +1881,11 @@ namespace IT_EPFBII
                         retorno = ReturnEpson("DRABERIX_LerStatus", InterfaceEpson.EPSON_Obter_Dados_Jornada(ref Temp));
 
                         // Offset 65 is read here, while abreJornada reads 64 and 66 for its flags.
-                        string st2 = getTexto(Temp, 65, 1); //Flag que informa se a RZ do ultimo dia foi feita. 1=Sim; 2=Não.
+                        string st2 = getTexto(Temp, 65, 1); //Flag que informa se há movimento no dia aberto. 1=Sim; 2=Não.
 
-                        bool LeituraZ = Draberix.Class.ConvertValue.ToInt(st2) == 1 ? true : false;
+                        bool Movimento = Draberix.Class.ConvertValue.ToInt(st2) == 1 ? true : false;
 
-                        RetornoStatus = LeituraZ ? _RetornoStatus.sttMovimento : _RetornoStatus.sttSemMovimento;
+                        RetornoStatus = Movimento ? _RetornoStatus.sttMovimento : _RetornoStatus.sttSemMovimento;
 
                         break;
                     }

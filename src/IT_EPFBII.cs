@@ -1906,10 +1906,10 @@ namespace IT_EPFBII
                         string Temp1 = new string(' ', 20);
 
                         retorno = ReturnEpson("DRABERIX_LerStatus", InterfaceEpson.EPSON_Obter_Estado_Impressora(ref Temp1));
-                        bool Aberta = getEstadoGaveta(Temp1);
+                        bool Fechada = getEstadoGaveta(Temp1);
 
                         // A set drawer bit is reported as closed and a clear bit as open.
-                        RetornoStatus = Aberta ? _RetornoStatus.sttGavetaClosed : _RetornoStatus.sttGavetaOpened;
+                        RetornoStatus = Fechada ? _RetornoStatus.sttGavetaClosed : _RetornoStatus.sttGavetaOpened;
                         break;
                     }
                     case _Status.Papel:

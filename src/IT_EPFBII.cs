@@ -1448,7 +1448,7 @@ namespace IT_EPFBII
             }
         }
 
-        private int getContator(string Funcao, enmContador Contador)
+        private int getContador(string Funcao, enmContador Contador)
         {
             try
             {
@@ -1946,7 +1946,7 @@ namespace IT_EPFBII
                         {
                             // The COO cached when the receipt was opened is preferred; the UCF
                             // counter is read only when nothing is cached.
-                            int cupom = ultimoCupom.NrCupom == 0 ? getContator("DRABERIX_LerValor", enmContador.UCF) : ultimoCupom.NrCupom;
+                            int cupom = ultimoCupom.NrCupom == 0 ? getContador("DRABERIX_LerValor", enmContador.UCF) : ultimoCupom.NrCupom;
                             Valor = Draberix.Class.ConvertValue.ToDecimal(cupom);
 
                             break;
@@ -2030,7 +2030,7 @@ namespace IT_EPFBII
                 {
                     if (ReturnEpson("DRABERIX_AbrirCupom", InterfaceEpson.EPSON_Fiscal_Abrir_Cupom(Consumidor.Cpf_Cnpj, Consumidor.Nome, "", "", 2)))
                     {
-                        NrCupom = getContator("DRABERIX_AbrirCupom", enmContador.COO);
+                        NrCupom = getContador("DRABERIX_AbrirCupom", enmContador.COO);
                         setUltimoCupom(NrCupom);
                         retorno = true;
                     }
